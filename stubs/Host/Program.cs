@@ -11,11 +11,12 @@ namespace Host
         [STAThread]
         public static void Main()
         {
+            var app = new Application();
             var view = new MoneyFundyieldView();
             var window = new Window { Title = "货币基金万份收益", Content = view, Width = 1200, Height = 700 };
             view.OpenPlugin(new PluginBase { Title = "货币基金万份收益", ModuleCode = "DataMainte.MoneyFundyield", InnerParams = new object[] { "MoneyFundyield" } });
             window.Closed += (s, e) => view.ClosePlugin();
-            new Application().Run(window);
+            app.Run(window);
         }
     }
 }
