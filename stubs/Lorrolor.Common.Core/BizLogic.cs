@@ -24,8 +24,9 @@ namespace Lorrolor.Common.Core
 
         protected void SetValue<T>(Expression<Func<T>> property, T value)
         {
-            values[NameOf(property)] = value;
-            if (DataLinked) RaisePropertyChanged(NameOf(property));
+            string name = NameOf(property);
+            values[name] = value;
+            if (DataLinked) RaisePropertyChanged(name);
         }
 
         protected void RaisePropertyChanged(string name)

@@ -92,8 +92,9 @@ namespace Lorrolor.Common.Core
 
         public IEnumerable GetSuggestions(string filter)
         {
-            return BizServer.Securities.Where(s => AssetTypes.Split(',').Contains((string)s["asset_type"])
-                && AssetEx2s.Split(',').Contains((string)s["asset_ex2"])
+            string[] assetTypes = AssetTypes.Split(','), assetEx2s = AssetEx2s.Split(',');
+            return BizServer.Securities.Where(s => assetTypes.Contains((string)s["asset_type"])
+                && assetEx2s.Contains((string)s["asset_ex2"])
                 && ((Type & 1) != 0 && ((string)s["security_code"]).Contains(filter)
                     || (Type & 2) != 0 && ((string)s["security_name"]).Contains(filter)))
                 .Select(FaDictionary.ToItem).ToList();
