@@ -75,7 +75,7 @@ namespace Lorrolor.DataMainte.MoneyFundyield
             {
                 this.StopDataLinkage(); //开始加载数据前先关闭联动绑定
                 DatePrice = HsDateFormat.DateFormat(data.date_price) == null ? DateTime.Now : HsDateFormat.DateFormat(data.date_price).Value;
-                SecurityId = FaDictionary.GetSecurity(0, Convert.ToInt32(data.security_id));
+                SecurityId = FaDictionary.GetSecurity(0, data.security_id);
                 MarketNoList = FaDictionary.GetDictList("DA0010");
                 MarketNo = SelectItemHelper.Get(MarketNoList, data.market_no,true);
                 FundYield = data.fund_yield;

@@ -174,15 +174,13 @@ namespace Lorrolor.DataMainte.MoneyFundyield
                             fundYield = string.IsNullOrEmpty(this.FundYield.Value) ? 0 : Convert.ToDecimal(this.FundYield.Value);
                         }
                         catch { fundYield = 0; }
-                        var _result = service.GetList(
+                        _args.Result = service.GetList(
                             HsDateFormat.DateFormat(this.DateRange.GetDateBegin()),
                             HsDateFormat.DateFormat(this.DateRange.GetDateEnd()),
                             Convert.ToInt32(this.MarketNo.GetValue()),
                             this.SecurityId.SelectedItem == null ? 0 : Convert.ToInt32(this.SecurityId.SelectedItem.Value),
                             fundYield,
                             1, this.PageSize);
-
-                        _args.Result = _result;
                     });
                     #endregion
 
@@ -198,8 +196,7 @@ namespace Lorrolor.DataMainte.MoneyFundyield
                     {
                         try
                         {
-                            RunWorkerCompletedEventArgs __args = _args as RunWorkerCompletedEventArgs;
-                            var _queryResult = __args.Result as QueryResult<List<MoneyFundyieldData>>;
+                            var _queryResult = _args.Result as QueryResult<List<MoneyFundyieldData>>;
                             this.GridItemsSource = _queryResult.rows;
                             this.RecordCount = _queryResult.row_count;//总条数
                             this.CurrentPageIndex = 1;//当前页
@@ -254,15 +251,13 @@ namespace Lorrolor.DataMainte.MoneyFundyield
                     fundYield = string.IsNullOrEmpty(this.FundYield.Value) ? 0 : Convert.ToDecimal(this.FundYield.Value);
                 }
                 catch { fundYield = 0; }
-                var _result = service.GetList(
+                _args.Result = service.GetList(
                     HsDateFormat.DateFormat(this.DateRange.GetDateBegin()),
                     HsDateFormat.DateFormat(this.DateRange.GetDateEnd()),
                     Convert.ToInt32(this.MarketNo.GetValue()),
                     this.SecurityId.SelectedItem == null ? 0 : Convert.ToInt32(this.SecurityId.SelectedItem.Value),
                     fundYield,
                     this.CurrentPageIndex < 1 ? 1 : this.CurrentPageIndex, this.PageSize);
-
-                _args.Result = _result;
             });
             #endregion
 
@@ -278,8 +273,7 @@ namespace Lorrolor.DataMainte.MoneyFundyield
             {
                 try
                 {
-                    RunWorkerCompletedEventArgs __args = _args as RunWorkerCompletedEventArgs;
-                    var _queryResult = __args.Result as QueryResult<List<MoneyFundyieldData>>;
+                    var _queryResult = _args.Result as QueryResult<List<MoneyFundyieldData>>;
                     this.GridItemsSource = _queryResult.rows;
                     this.RecordCount = _queryResult.row_count;//总条数
                 }

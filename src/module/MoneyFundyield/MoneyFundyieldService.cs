@@ -25,18 +25,14 @@ namespace Lorrolor.DataMainte.MoneyFundyield
                 rows = page_size
             };
 
-            var ret = ServiceCall.SyncSend<Object, QueryResult<List<MoneyFundyieldData>>>(LS_QUERY, req);
-
-            return ret;
+            return ServiceCall.SyncSend<Object, QueryResult<List<MoneyFundyieldData>>>(LS_QUERY, req);
         }
 
         public MoneyFundyieldData Get(int securityId, int datePrice)
         {
             var req = new { security_id = securityId, date_price = datePrice };
 
-            var ret = ServiceCall.SyncSend<Object, MoneyFundyieldData>(LS_GET, req);
-
-            return ret;
+            return ServiceCall.SyncSend<Object, MoneyFundyieldData>(LS_GET, req);
         }
     }
 }
