@@ -62,8 +62,8 @@ namespace Lorrolor.DataMainte.MoneyFundyield
             get { return GetValue(() => FundYield); }
             set
             {
-                string resultReturnString = String.Format("{0:N4}", Convert.ToDouble(value));
-                SetValue(() => FundYield, Convert.ToDecimal(resultReturnString));
+                string roundedYield = String.Format("{0:N4}", Convert.ToDouble(value));
+                SetValue(() => FundYield, Convert.ToDecimal(roundedYield));
                 DataEntity.fund_yield = value;
             }
         }

@@ -65,16 +65,16 @@ namespace Lorrolor.DataMainte.MoneyFundyield
 
             DateRange = new DateRangeFilterOption();
 
-            List<SelectItem> olist = FaDictionary.GetMarketNo(4);
-            List<SelectItem> olist2 = new List<SelectItem>();
-            foreach (SelectItem o in olist)
+            List<SelectItem> markets = FaDictionary.GetMarketNo(4);
+            List<SelectItem> shownMarkets = new List<SelectItem>();
+            foreach (SelectItem market in markets)
             {
-                if ("1".Equals(o.Value) || "2".Equals(o.Value) || "4".Equals(o.Value))
+                if ("1".Equals(market.Value) || "2".Equals(market.Value) || "4".Equals(market.Value))
                 {
-                    olist2.Add(o);
+                    shownMarkets.Add(market);
                 }
             }
-            MarketNo = new ComboBoxFilterOption(olist2);
+            MarketNo = new ComboBoxFilterOption(shownMarkets);
 
             SecurityId = new AutoCompleteBoxFilterOption(new SecuritySuggestionProvider { AssetTypes = "4", Type = 3, AssetEx2s = "5" });
 
